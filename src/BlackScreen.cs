@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class BlackScreen : MonoBehaviour {
+
+	void Start () {
+	
+	}
+
+	void Update () {
+	
+	}
+
+	public void StopAnim() {
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+
+
+public class CommonOnScreenControl : MonoBehaviour  
+{
+
+}
