@@ -314,12 +314,8 @@ public class Body : MonoBehaviour {
 		silaUdara = Mathf.Abs (Vector3.Dot (coll.contacts [0].normal, _body.velocity) * 0.25f);
 
 
-		// With blood off, this return ends the handler for any saw contact, before dismount,
-		// effects and scoring.
-		if (coll.gameObject.tag == "Saw") {
-			if (!_gController.onBlood) {
-				return;
-			}
+		// A saw contact bleeds; with blood off only the blood is left out.
+		if (coll.gameObject.tag == "Saw" && _gController.onBlood) {
 			GameObject mestaUdara = Instantiate (_pForce._blood) as GameObject;
 			mestaUdara.transform.position = coll.contacts [0].point;
 			Destroy (mestaUdara.gameObject, 1.5f);
@@ -369,19 +365,15 @@ public class Body : MonoBehaviour {
 			if (_pForce._stickBot && power > 10f) {
 				if (_hinge != null) {
 					Destroy (_hinge);
-					if (!_gController.onBlood) {
-						return;
+					if (_gController.onBlood) {
+						GameObject mestaUdara = Instantiate (_pForce._blood) as GameObject;
+						mestaUdara.transform.position = coll.contacts [0].point;
+						Destroy (mestaUdara.gameObject, 1.5f);
 					}
-					GameObject mestaUdara = Instantiate (_pForce._blood) as GameObject;
-					mestaUdara.transform.position = coll.contacts [0].point;
-					Destroy (mestaUdara.gameObject, 1.5f);
 				}
 			}
-			if (power > 2f * _forceBounce && !attack) {
-				// With blood off, returning here also skips the spark, the flash and scoring.
-				if (!_gController.onBlood) {
-					return;
-				}
+			// With blood off only the blood is left out; the spark, the flash and scoring still run.
+			if (power > 2f * _forceBounce && !attack && _gController.onBlood) {
 				GameObject mestaUdara = Instantiate (_pForce._blood) as GameObject;
 				mestaUdara.transform.position = coll.contacts [0].point;
 				Destroy (mestaUdara.gameObject, 1.5f);

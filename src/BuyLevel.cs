@@ -13,7 +13,7 @@ public class BuyLevel : MonoBehaviour {
    }
 	
 	public void ButtonNo () {
-	
+		_panelBuy.SetActive(false);
 	}
 
     public void PlayClickSound() {

@@ -53,7 +53,9 @@ public class CamEffect : MonoBehaviour
     }
 
     public void OnOverLay()
-    {       
+    {
+        _overLay.enabled = !_overLay.enabled;
+        PlayerPrefs.SetInt("overLay", _overLay.enabled ? 1 : 0);
     }
 
     IEnumerator ShowScreen()

@@ -13,5 +13,6 @@ public class Nitro : MonoBehaviour {
 
 	void OnTriggerEnter2D(Collider2D coll){
 		Rigidbody2D _rigBody = coll.gameObject.GetComponent<Rigidbody2D>();
+		_rigBody.AddForce(Vector2.right * speed);
 	}
 }

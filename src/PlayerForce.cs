@@ -294,7 +294,7 @@ public class PlayerForce : MonoBehaviour {
 
 	void OnTriggerEnter2D(Collider2D coll) {
 		if (_activeBot || !_stickBot) return;
-		if (coll.tag !="Concrete" || coll.tag !="Props" || coll.tag !="Body") {
+		if (coll.tag !="Concrete" && coll.tag !="Props" && coll.tag !="Body") {
 		ActiveBot();
 		}
 	}

@@ -24,7 +24,7 @@ public class PlayerSound : MonoBehaviour {
         _audio2 = gameObject.AddComponent<AudioSource>();
         _audio2.loop = false;
         _audio2.playOnAwake = false;
-        _audio1.pitch = 1.5f;
+        _audio2.pitch = 1.5f;
 		_sManager = FindObjectOfType<SoundManager>();
 		_clip = _sManager._cry;
 		_bones = _sManager._bones;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 public class PreLoader : MonoBehaviour {
     int zapusk;
@@ -16,6 +17,7 @@ public class PreLoader : MonoBehaviour {
             PlayerPrefs.SetInt("zapusk", 0);
             PlayerPrefs.SetInt("Blood", 0);
         }
+        SceneManager.LoadScene((int)SceneID.MENU);
 	}
 	
 	// Update is called once per frame

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class EffectManager : MonoBehaviour {
+	public GameObject _stickFire;
+	public GameObject hitLightning;
+}

@@ -1,0 +1,5 @@
+public enum SceneID {
+	PRELOAD,
+	MENU,
+	LEVEL
+}
