@@ -10,7 +10,7 @@ namespace UnityEngine
 	public class Object
 	{
 		internal bool _destroyed;
-		private string _name;
+		internal string _name;
 
 		public string name
 		{
@@ -25,7 +25,8 @@ namespace UnityEngine
 			return aNull || bNull ? aNull && bNull : ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public override bool Equals(object other) { return other is Object o ? this == o : other is null && _destroyed; }
+		// Lists find an object by reference, also once it is destroyed.
+		public override bool Equals(object other) { return ReferenceEquals(this, other); }
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name; }
 
@@ -50,7 +51,6 @@ namespace UnityEngine
 
 	public sealed class GameObject : Object
 	{
-		internal string _name;
 		internal List<Component> _components = new List<Component>();
 		internal bool _active = true, _asset, _keep;
 		public string tag { get; set; } = "Untagged";
