@@ -80,7 +80,7 @@ public static class Host
 		GameObject go = GameObject.Find(names[0]);
 		foreach (string name in names.Skip(1).Where(n => go != null))
 		{
-			go = Enumerable.Range(0, go.transform.childCount).Select(i => go.transform.GetChild(i).gameObject).FirstOrDefault(c => c.name == name);
+			go = Enumerable.Range(0, go.transform.childCount).Select(i => go.transform.GetChild(i).gameObject).FirstOrDefault(c => c.name == name && c.activeInHierarchy);
 		}
 		if (go == null) throw new ArgumentException("no active object " + path);
 		return go;

@@ -146,7 +146,7 @@ public static class Scenes
 		nitro.AddComponent<Nitro>().speed = 500;
 		GameObject press = Sprite("Press", t, new Vector3(22, 2, 0));
 		press.AddComponent<Rigidbody2D>().isKinematic = true;
-		press.AddComponent<SliderJoint2D>().limits = new JointTranslationLimits2D { min = -1, max = 3 };
+		press.AddComponent<SliderJoint2D>().limits = new JointTranslationLimits2D { min = -1, max = 1 };
 		press.AddComponent<Press>().speed = 10;
 		GameObject pingPong = Sprite("PressPingPong", t, new Vector3(26, 0, 0));
 		pingPong.AddComponent<Rigidbody2D>().isKinematic = true;
