@@ -28,7 +28,6 @@ namespace UnityEngine
 		// Lists find an object by reference, also once it is destroyed.
 		public override bool Equals(object other) { return ReferenceEquals(this, other); }
 		public override int GetHashCode() { return base.GetHashCode(); }
-		public override string ToString() { return name; }
 
 		internal Object Copy() { return (Object)MemberwiseClone(); }
 
@@ -132,7 +131,6 @@ namespace UnityEngine
 		public T GetComponent<T>() { return _go.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() { return _go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return _go.GetComponentsInChildren<T>(); }
-		public void SendMessage(string methodName, object value = null) { _go.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component

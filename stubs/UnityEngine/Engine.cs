@@ -143,7 +143,6 @@ namespace UnityEngine
 		}
 
 		internal static void RequestScene(int index) { _pendingScene = index; }
-		internal static int FrameCount { get { return _frame; } }
 
 		internal static void Register(GameObject go) { _objects.Add(go); }
 		internal static IEnumerable<GameObject> SceneObjects() { return _objects.Where(g => !g._asset && !g._destroyed); }

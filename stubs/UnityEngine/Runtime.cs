@@ -267,7 +267,6 @@ namespace UnityEngine
 		Dictionary<string, int> _ints = new Dictionary<string, int>();
 
 		public void SetInteger(string name, int value) { _ints[name] = value; }
-		public int GetInteger(string name) { return _ints.TryGetValue(name, out int v) ? v : 0; }
 
 		internal override void Live(bool on)
 		{
