@@ -106,14 +106,14 @@ namespace UnityEngine
 			_time += dt;
 			foreach (MonoBehaviour m in Running(false))
 			{
-				if (!m._started && m._live) { m._started = true; Message(m, "Start"); }
+				if (!m._started) { m._started = true; Message(m, "Start"); }
 			}
 			if (MouseOver != null) MouseOver.SendMessage("OnMouseOver");
 			for (_owed += dt; Time.fixedDeltaTime > 0 && _owed >= Time.fixedDeltaTime - 1e-7; _owed -= Time.fixedDeltaTime)
 			{
 				_inFixed = true;
 				foreach (MonoBehaviour m in Running(true)) Message(m, "FixedUpdate");
-				Rigidbody2D.Step(SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g._components).OfType<Rigidbody2D>().ToArray());
+				Rigidbody2D.Step();
 				_inFixed = false;
 			}
 			foreach (MonoBehaviour m in Running(true)) Message(m, "Update");

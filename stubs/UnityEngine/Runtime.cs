@@ -149,9 +149,9 @@ namespace UnityEngine
 		}
 		public void MovePosition(Vector2 position) { this.position = position; }
 
-		internal static void Step(Rigidbody2D[] bodies)
+		internal static void Step()
 		{
-			foreach (Rigidbody2D rb in bodies.Where(b => !b.isKinematic && !b._destroyed))
+			foreach (Rigidbody2D rb in FindObjectsOfType(typeof(Rigidbody2D)).Cast<Rigidbody2D>().Where(b => !b.isKinematic))
 			{
 				ConstantForce2D f = rb.GetComponent<ConstantForce2D>();
 				if (f != null && f.enabled) rb.velocity += f.force / rb.mass * Time.fixedDeltaTime;
