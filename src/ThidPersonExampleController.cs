@@ -30,10 +30,11 @@ public class ThidPersonExampleController : MonoBehaviour {
 			//takes reference from the main camera.
 			motion = _mainCameraTransform.TransformDirection(movementVector);
 			// Flattening before normalizing keeps camera pitch from slowing the walk. Horizontal
-			// speed is one unit per second.
+			// speed is MovementSpeed units per second.
 			motion.y = 0; // prevents the movement along the Y axis.
 			motion.Normalize();
 			_transform.forward = motion;
+			motion *= MovementSpeed;
 		}
 
 		// Gravity is added after normalization, so the fall speed doesn't depend on stick input.

@@ -190,6 +190,7 @@ public class JobTests : GameTest
 		Assert.True(Shown("Ragdoll(Clone)/Head/HairHulk(Clone)"));
 		Assert.Equal("spine_fat", Get<SpriteRenderer>(Spine).sprite.name);
 		Assert.Equal(skins._hulkPans, Get<SpriteRenderer>(Spine + "2").color);
+		Assert.Equal(skins._hulkColor2, Get<SpriteRenderer>("Ragdoll(Clone)/Hand_l").color);
 		Get<Fatman>("Fatman").AddFat(Find(Spine), 2);
 		Assert.Equal(new Vector3(0.22f, -0.1f, 0), Find(Spine + "/SpineFat(Clone)").transform.localPosition);
 		Play("click GameController BuySkin 5", "run 0.6");
@@ -350,5 +351,10 @@ public class JobTests : GameTest
 		stick.OnPointerUp(new PointerEventData());
 		Engine.Frame();
 		Assert.Equal(new Vector3(-0.02f, 0, 0), mover.transform.position);
+		Camera.main.transform.rotation = Quaternion.Euler(0, 90, 0);
+		stick.OnPointerDown(new PointerEventData { position = new Vector2(100, 100) });
+		stick.OnDrag(new PointerEventData { position = new Vector2(125, 100) });
+		Engine.Frame();
+		Assert.Equal(-0.02f, mover.transform.position.z, 4);
 	}
 }

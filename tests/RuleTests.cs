@@ -207,7 +207,7 @@ public class RuleTests : GameTest
 		Engine.SetButton("Jump", true);
 		Engine.Run(0.04f);
 		Assert.True(rotate.OriginTransform.forward.x < 0);
-		Assert.Equal(-0.04f, walker.position.x, 4);
+		Assert.Equal(-0.4f, walker.position.x, 4);
 		Assert.Equal(-10, runner.GetComponent<Rigidbody2D>().velocity.x, 3);
 		Assert.Equal(8, runner.GetComponent<Rigidbody2D>().velocity.y, 3);
 		Assert.Equal(-1, runner.transform.localScale.x);

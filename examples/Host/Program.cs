@@ -55,12 +55,13 @@ public static class Host
 				foreach (Rigidbody2D body in Object.FindObjectsOfType(typeof(Rigidbody2D))) body.velocity = Vector2.zero;
 				break;
 			case "show":
+				Engine.Frame();
 				Console.WriteLine("scene " + Application.loadedLevel);
 				foreach (Text text in Object.FindObjectsOfType(typeof(Text)).Cast<Text>().Where(t => t.enabled))
 				{
 					Console.WriteLine(text.name + ": " + text.text);
 				}
-				break;
+				return;
 			case "where":
 				GameObject go = Find(w[1]);
 				Rigidbody2D rb = go.GetComponent<Rigidbody2D>();

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using UnityEngine.Events;
@@ -97,6 +98,7 @@ public static class Scenes
 			limb.AddComponent(i == 0 ? typeof(CircleCollider2D) : typeof(BoxCollider2D));
 			if (i != 1) limb.AddComponent<HingeJoint2D>().limits = new JointAngleLimits2D { min = -30, max = 30 };
 			limb.AddComponent<Body>().bones = new[] { Sprite("bone", limb.transform, Vector3.zero) };
+			typeof(Body).GetField("_leftBody", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(limb.GetComponent<Body>(), new[] { "Hand_l", "Hand_l2", "foot_l" }.Contains(Limbs[i]));
 		}
 		pf._head = bodies[0];
 		pf._spine = bodies[1];

@@ -43,7 +43,7 @@ namespace CustomJoystick {
 			}
 
 			// transforms the directional values to match the rotated camera.
-			Vector3 rectifiedTargetDirection = _mainCameraTransform.InverseTransformDirection(targetDirection);
+			Vector3 rectifiedTargetDirection = _mainCameraTransform.TransformDirection(targetDirection);
 			// Flattened and normalized so movement stays horizontal at one unit per second.
 			rectifiedTargetDirection.y = 0;
 			rectifiedTargetDirection.Normalize();

@@ -4,7 +4,7 @@ namespace UnityStandardAssets.Cameras
 {
     public abstract class AbstractTargetFollower : MonoBehaviour
     {
-        [SerializeField] protected Transform m_Target;            // The target object to follow
+        [SerializeField] protected Transform m_Target;            // what the rig moves after; nothing moves while it is unset
 
         private void Update()
         {

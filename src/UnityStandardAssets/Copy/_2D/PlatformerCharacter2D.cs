@@ -5,8 +5,8 @@ namespace UnityStandardAssets.Copy._2D
     [RequireComponent(typeof (Rigidbody2D))]
     public class PlatformerCharacter2D : MonoBehaviour
     {
-        [SerializeField] private float m_MaxSpeed = 10f;      // The fastest the player can travel in the x axis.
-        [SerializeField] private float m_JumpForce = 400f;    // Amount of force added when the player jumps.
+        [SerializeField] private float m_MaxSpeed = 10f;      // sideways speed at full stick
+        [SerializeField] private float m_JumpForce = 400f;    // upward push given once per jump
 
         private Rigidbody2D m_Rigidbody2D;
         private bool m_FacingRight = true;
