@@ -50,7 +50,7 @@ public class Ads : MonoBehaviour, IInterstitialAdListener {
         GA = GameObject.FindObjectOfType<GoogleAnalyticsV3>();
 
         Appodeal.disableLocationPermissionCheck();
-        Appodeal.initialize("YOUR_APPODEAL_APP_KEY", 135);
+        Appodeal.initialize("YOUR_APPODEAL_APP_KEY", 135, consentValue);
         Appodeal.setInterstitialCallbacks(this);
     }
 

@@ -297,6 +297,7 @@ public class JobTests : GameTest
 		Assert.NotNull(Ads.Instance);
 		Assert.Contains("Ads was generated automatically", Printed.ToString());
 		Engine.Reset();
+		PlayerPrefs.SetInt("consentValue", 1);
 		Boot(2);
 		Assert.Contains("Analytics: screen Main Menu", Printed.ToString());
 		Assert.Contains("Analytics: screen Level 1 Classic", Printed.ToString());
@@ -305,6 +306,7 @@ public class JobTests : GameTest
 		Assert.DoesNotContain("interstitial", Printed.ToString());
 		Play("press Jump", "release Jump", "press Jump", "release Jump", "run 0.6");
 		Assert.Contains("Appodeal: interstitial shown", Printed.ToString());
+		Assert.DoesNotContain("not personalised", Printed.ToString());
 		Assert.Equal(0, Ads.Instance._count);
 		Assert.Single(Object.FindObjectsOfType(typeof(Ads)));
 		Analytics analytics = Get<Analytics>("Analytics");
