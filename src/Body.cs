@@ -25,15 +25,15 @@ public class Body : MonoBehaviour {
 	private bool _sceleton;
 	private PlayerSettings _pSet;
 	private GameObject _fire;
-	private Color tempColor;
-	private Color _tmpColor;
+	private Color _hitColor;
+	private Color _restColor;
 	private Color colorVsePersonazi = new Color (0.6f, 0, 0, 1);
 	private Color colorDeadPool = Color.red;
 	private Fatman _fatman;
 	private GameObject _hitLightning;
 	private bool _onHitLightning;
-	private bool hz1;
-	private bool hz2;
+	private bool _deadHandAdded;
+	private bool _deadFootAdded;
 	public float _forceBounce = 1f;
 
 	private HingeJoint2D _hinge;
@@ -83,9 +83,9 @@ public class Body : MonoBehaviour {
 			// Skins below 5 flash dark red on a hit and the others flash pure red. This is picked
 			// before noHero resets _skin.
 			if (_skin < 5) {
-				tempColor = colorVsePersonazi;
+				_hitColor = colorVsePersonazi;
 			} else {
-				tempColor = colorDeadPool;
+				_hitColor = colorDeadPool;
 			}
 
 			// A noHero ragdoll always takes the untinted skin 0 branch.
@@ -157,8 +157,8 @@ public class Body : MonoBehaviour {
 					_sprite.color = _pSet._deadPans;
 				}
 
-				// The hz1/hz2 flags keep these attachments to one each, even though this block
-				// runs once per transform.
+				// The _deadHandAdded/_deadFootAdded flags keep these attachments to one each, even
+				// though this block runs once per transform.
 				AddDeadFoot ();
 				AddDeadHand ();
 
@@ -166,7 +166,7 @@ public class Body : MonoBehaviour {
 
 
 			// This is the resting colour that hit and lightning flashes return to.
-			_tmpColor = _sprite.color;
+			_restColor = _sprite.color;
 
 		}
 
@@ -196,7 +196,7 @@ public class Body : MonoBehaviour {
 
 
 	private void AddDeadHand () {
-		if (hz1) {
+		if (_deadHandAdded) {
 			return;
 		}
 		if ((this.gameObject.name == "Hand_r2") || (this.gameObject.name == "Hand_l2")) {
@@ -205,12 +205,12 @@ public class Body : MonoBehaviour {
 			_hand.transform.parent = this.gameObject.transform;
 			_hand.transform.localPosition = new Vector3 (0,0,0);
 			_hand.transform.localScale = new Vector3 (1,1,1);
-			hz1 = true;
+			_deadHandAdded = true;
 		}
 	}
 
 	private void AddDeadFoot () {
-		if (hz2) {
+		if (_deadFootAdded) {
 			return;
 		}
 		if ((this.gameObject.name == "foot_r") || (this.gameObject.name == "foot_l")) {
@@ -219,7 +219,7 @@ public class Body : MonoBehaviour {
 			_foot.transform.parent = this.gameObject.transform;
 			_foot.transform.localPosition = new Vector3 (0,0,0);
 			_foot.transform.localScale = new Vector3 (1,1,1);
-			hz2 = true;
+			_deadFootAdded = true;
 		}
 	}
 
@@ -448,7 +448,7 @@ public class Body : MonoBehaviour {
 
 
 			for (float i = 0; i < 0.35f; i += 0.025f) {
-				_sprite.color = Color.Lerp (_sprite.color, tempColor, 0.1f);
+				_sprite.color = Color.Lerp (_sprite.color, _hitColor, 0.1f);
 				yield return new WaitForSeconds (waitSec);
 				if (velocity > 450f * _forceBounce) {
 					for (int i1 = 0; i1 < bones.Length; i1++) {
@@ -461,7 +461,7 @@ public class Body : MonoBehaviour {
 			}
 
 			for (float i = 0; i < 0.35f; i += 0.025f) {
-				_sprite.color = Color.Lerp (_sprite.color, _tmpColor, 0.1f);
+				_sprite.color = Color.Lerp (_sprite.color, _restColor, 0.1f);
 				yield return new WaitForSeconds (waitSec);
 				if (velocity > 450f * _forceBounce) {
 					for (int i1 = 0; i1 < bones.Length; i1++) {
@@ -481,7 +481,7 @@ public class Body : MonoBehaviour {
 				Destroy (GetComponent<FixedJoint2D> ());
 
 			}
-			_sprite.color = _tmpColor;
+			_sprite.color = _restColor;
 			// Skin 2 leaves the bones active but transparent.
 			if (_skin != 2) {
 				HideBones (false);
@@ -542,7 +542,7 @@ public class Body : MonoBehaviour {
 				}
 				_hitLightning.GetComponent<SpriteRenderer> ().enabled = false;
 
-				_sprite.color = _tmpColor;
+				_sprite.color = _restColor;
 			}
 			yield return new WaitForSeconds (0.05f);
 		}
@@ -553,7 +553,7 @@ public class Body : MonoBehaviour {
 			}
 		}
 
-		_sprite.color = _tmpColor;
+		_sprite.color = _restColor;
 		_hitLightning.GetComponent<SpriteRenderer> ().enabled = false;
 		_pSound.PlayLightning (true);
 		_pForce._playLightning = false;
