@@ -32,20 +32,20 @@ public class Analytics : MonoBehaviour {
 	}
 	
     public void BuyAnimation(string _name){
-        componentAnalitycs.LogEvent("Animation Category","" + _name, "Default Description", default(long));
+        componentAnalitycs.LogEvent("Animation Category","" + _name, "Default Description", 0);
     }
 	
     public void BuyItems(string _name){
-        componentAnalitycs.LogEvent("Items Category", "" + _name, "Default Description", default(long));
+        componentAnalitycs.LogEvent("Items Category", "" + _name, "Default Description", 0);
     }
 
     public void EventGame(string _name)
     {
-        componentAnalitycs.LogEvent("Event", "" + _name, "Default Description", default(long));
+        componentAnalitycs.LogEvent("Event", "" + _name, "Default Description", 0);
     }
 
     public void BuyRealPurchase(string _name)
     {
-        componentAnalitycs.LogEvent("Purchase Category", "" + _name, "Default Description", default(long));
+        componentAnalitycs.LogEvent("Purchase Category", "" + _name, "Default Description", 0);
     }
 }

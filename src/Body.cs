@@ -48,7 +48,7 @@ public class Body : MonoBehaviour {
 		if (_onHitLightning) {
 			return;
 		}
-		_hitLightning = Instantiate (_pForce.hitLightning) as GameObject;
+		_hitLightning = Instantiate (_pForce.hitLightning);
 		_hitLightning.transform.position = this.transform.position;
 		_hitLightning.transform.rotation = this.transform.rotation;
 		if (this.gameObject.name == "Head") {
@@ -200,7 +200,7 @@ public class Body : MonoBehaviour {
 			return;
 		}
 		if ((this.gameObject.name == "Hand_r2") || (this.gameObject.name == "Hand_l2")) {
-			GameObject _hand = Instantiate (_pSet._deadHand) as GameObject;
+			GameObject _hand = Instantiate (_pSet._deadHand);
 			_hand.transform.rotation = this.gameObject.transform.rotation;
 			_hand.transform.parent = this.gameObject.transform;
 			_hand.transform.localPosition = new Vector3 (0,0,0);
@@ -214,7 +214,7 @@ public class Body : MonoBehaviour {
 			return;
 		}
 		if ((this.gameObject.name == "foot_r") || (this.gameObject.name == "foot_l")) {
-			GameObject _foot = Instantiate (_pSet._deadFoot) as GameObject;
+			GameObject _foot = Instantiate (_pSet._deadFoot);
 			_foot.transform.rotation = this.gameObject.transform.rotation;
 			_foot.transform.parent = this.gameObject.transform;
 			_foot.transform.localPosition = new Vector3 (0,0,0);
@@ -286,7 +286,7 @@ public class Body : MonoBehaviour {
 		// Only one fire per limb at a time. Once it is destroyed after 5 s, _fire compares equal
 		// to null, so oil can ignite it again.
 		if (coll.tag == "Oil" && _fire == null) {
-			_fire = Instantiate (FindObjectOfType<EffectManager> ()._stickFire) as GameObject;
+			_fire = Instantiate (FindObjectOfType<EffectManager> ()._stickFire);
 			_fire.transform.parent = this.gameObject.transform;
 			_fire.transform.localPosition = new Vector3 (0, 0, 0);
 			_gController.scoreUshiby += 10;
@@ -316,7 +316,7 @@ public class Body : MonoBehaviour {
 
 		// A saw contact bleeds; with blood off only the blood is left out.
 		if (coll.gameObject.tag == "Saw" && _gController.onBlood) {
-			GameObject mestaUdara = Instantiate (_pForce._blood) as GameObject;
+			GameObject mestaUdara = Instantiate (_pForce._blood);
 			mestaUdara.transform.position = coll.contacts [0].point;
 			Destroy (mestaUdara.gameObject, 1.5f);
 		}
@@ -343,7 +343,7 @@ public class Body : MonoBehaviour {
 
 		if (power > 10f) {
 			if (GetComponent<Rigidbody2D>().GetComponent<HingeJoint2D>() != null) {
-				GameObject vixer = Instantiate (_pForce._hitParticle) as GameObject;
+				GameObject vixer = Instantiate (_pForce._hitParticle);
 				vixer.transform.position = this.transform.position;
 				Destroy (vixer.gameObject, 1.5f);
 			}
@@ -366,7 +366,7 @@ public class Body : MonoBehaviour {
 				if (_hinge != null) {
 					Destroy (_hinge);
 					if (_gController.onBlood) {
-						GameObject mestaUdara = Instantiate (_pForce._blood) as GameObject;
+						GameObject mestaUdara = Instantiate (_pForce._blood);
 						mestaUdara.transform.position = coll.contacts [0].point;
 						Destroy (mestaUdara.gameObject, 1.5f);
 					}
@@ -374,13 +374,13 @@ public class Body : MonoBehaviour {
 			}
 			// With blood off only the blood is left out; the spark, the flash and scoring still run.
 			if (power > 2f * _forceBounce && !attack && _gController.onBlood) {
-				GameObject mestaUdara = Instantiate (_pForce._blood) as GameObject;
+				GameObject mestaUdara = Instantiate (_pForce._blood);
 				mestaUdara.transform.position = coll.contacts [0].point;
 				Destroy (mestaUdara.gameObject, 1.5f);
 			}
 
 			if (power > 0.5f * _forceBounce && !attack) {
-				GameObject vixer = Instantiate (_pForce._hitParticle) as GameObject;
+				GameObject vixer = Instantiate (_pForce._hitParticle);
 				vixer.transform.position = coll.contacts [0].point;
 				Destroy (vixer.gameObject, 1.5f);
 			}

@@ -28,7 +28,7 @@ public class Demo : MonoBehaviour {
             }
             Destroy(_curLevel);
         }
-        _curLevel = Instantiate(_scenes [numScene]) as GameObject;
+        _curLevel = Instantiate(_scenes [numScene]);
         for (float i = 0; i < 1.1f; i += 0.1f){
             _img.color = new Color(0,0,0,1-i);
             yield return new WaitForSeconds(0.01f);

@@ -16,7 +16,7 @@ public class Fatman : MonoBehaviour {
 	}
 	
 	public void AddFat(GameObject go, int _count) {
-		GameObject spineFat = Instantiate (_spineFat) as GameObject;
+		GameObject spineFat = Instantiate (_spineFat);
 		spineFat.transform.parent = go.transform;
 		if (_count == 1) {
 			spineFat.transform.localPosition = new Vector3 (0.02f, -0.54f, 0f);
