@@ -8,44 +8,44 @@ public class PlayerSound : MonoBehaviour {
 	private AudioClip[] _bones;
 	private AudioClip _sfxLightning;
 	private SoundManager _sManager;
-    private AudioSource _audio1;
-    private AudioSource _audio2;
-    private AudioSource _audio3;
+    private AudioSource _bonesAudio;
+    private AudioSource _fleshAudio;
+    private AudioSource _lightningAudio;
 	private GameController _gCon;
 
 	// Use this for initialization
 	void Start () {
 		_audio = GetComponent<AudioSource>();
 		_gCon = FindObjectOfType<GameController>();
-        _audio1 = gameObject.AddComponent<AudioSource>();
-        _audio1.loop = false;
-        _audio1.playOnAwake = false;
-        _audio1.pitch = 0.1f;
-        _audio2 = gameObject.AddComponent<AudioSource>();
-        _audio2.loop = false;
-        _audio2.playOnAwake = false;
-        _audio2.pitch = 1.5f;
+        _bonesAudio = gameObject.AddComponent<AudioSource>();
+        _bonesAudio.loop = false;
+        _bonesAudio.playOnAwake = false;
+        _bonesAudio.pitch = 0.1f;
+        _fleshAudio = gameObject.AddComponent<AudioSource>();
+        _fleshAudio.loop = false;
+        _fleshAudio.playOnAwake = false;
+        _fleshAudio.pitch = 1.5f;
 		_sManager = FindObjectOfType<SoundManager>();
 		_clip = _sManager._cry;
 		_bones = _sManager._bones;
 		_sfxLightning = _sManager._sfxLightning;
 
-		_audio3 = gameObject.AddComponent<AudioSource>();
-		_audio3.clip = _sfxLightning;
-		_audio3.loop = true;
-		_audio3.playOnAwake = true;
-		_audio3.Play();
-		_audio3.mute = true;
+		_lightningAudio = gameObject.AddComponent<AudioSource>();
+		_lightningAudio.clip = _sfxLightning;
+		_lightningAudio.loop = true;
+		_lightningAudio.playOnAwake = true;
+		_lightningAudio.Play();
+		_lightningAudio.mute = true;
 		if (gameObject.GetComponent<PlayerForce>().noHero) {
-			_audio1.mute = true;
-			_audio2.mute = true;
+			_bonesAudio.mute = true;
+			_fleshAudio.mute = true;
 		}
 		if (_gCon._demoMode) {
-			_audio1.volume = 0;
-			_audio2.volume = 0;
+			_bonesAudio.volume = 0;
+			_fleshAudio.volume = 0;
 			_audio.volume = 0;
-			_audio1.mute = true;
-			_audio2.mute = true;
+			_bonesAudio.mute = true;
+			_fleshAudio.mute = true;
 			_audio.mute = true;
 		}
 	}
@@ -56,17 +56,17 @@ public class PlayerSound : MonoBehaviour {
 	}
 
 	public void PlayBones() {
-		if (_audio1.isPlaying) return;
-		_audio1.PlayOneShot(_bones[Random.Range(0, _bones.Length)]);
+		if (_bonesAudio.isPlaying) return;
+		_bonesAudio.PlayOneShot(_bones[Random.Range(0, _bones.Length)]);
 	}
 
 	public void PlayLightning(bool _on) {
-		_audio3.mute = _on;
+		_lightningAudio.mute = _on;
 	}
 
 	public void PlayFlesh() {
-		if (_audio2.isPlaying) return;
-		_audio2.PlayOneShot(_flesh);
+		if (_fleshAudio.isPlaying) return;
+		_fleshAudio.PlayOneShot(_flesh);
 	}
  
 	void Update () {
